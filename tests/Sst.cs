@@ -3,12 +3,14 @@ namespace FileApiFile.WinForms.Tests
     using System;
     using System.Diagnostics;
     using System.IO;
+    using System.Net;
+    using System.Net.Sockets;
     using System.Threading;
 
     /// <summary>
     /// The built program, started under Mono as a user starts it: in a fresh working folder, on
     /// the display the tests run under, with MONO_IOMAP=all and the local clock set by TZ to the
-    /// given hour. It is ended by its id.
+    /// given hour; beside it, when asked, the quote feed stand-in. Both are ended by their ids.
     /// </summary>
     sealed class Sst : IDisposable
     {
@@ -18,6 +20,7 @@ namespace FileApiFile.WinForms.Tests
         public readonly String Folder = Directory.CreateTempSubdirectory("sst").FullName + "/";
         readonly Int32 offset;
         Process program;
+        Process feed;
 
         public Sst(Int32 localHour = 10)
         {
@@ -56,6 +59,41 @@ namespace FileApiFile.WinForms.Tests
         {
             Directory.CreateDirectory(Path.GetDirectoryName(In(n)));
             File.WriteAllText(In(n), line);
+        }
+
+        /// <summary>
+        /// Replaces the quotes file at once, so the feed never reads half of it.
+        /// </summary>
+        public void Quotes(String lines)
+        {
+            File.WriteAllText(Folder + "quotes.new", lines);
+            File.Move(Folder + "quotes.new", Folder + "quotes.txt", true);
+        }
+
+        /// <summary>
+        /// Starts the feed stand-in on a free port and gives the Url that points at it.
+        /// </summary>
+        public String StartFeed(String quotes)
+        {
+            Quotes(quotes);
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            Int32 port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            String dll = Path.Combine(Root, "stubs/QuoteFeed/bin", Configuration, "net10.0/QuoteFeed.dll");
+            feed = Process.Start("dotnet", new[] { dll, port.ToString(), Folder + "quotes.txt" });
+            WaitFor(() =>
+            {
+                try
+                {
+                    using (new TcpClient("127.0.0.1", port)) return true;
+                }
+                catch (SocketException)
+                {
+                    return false;
+                }
+            });
+            return "http://127.0.0.1:" + port + "/list=";
         }
 
         public void Start()
@@ -117,9 +155,13 @@ namespace FileApiFile.WinForms.Tests
 
         public void Dispose()
         {
-            program.Kill();
-            program.WaitForExit();
-            program.Dispose();
+            foreach (Process process in new[] { program, feed })
+            {
+                if (process == null) continue;
+                process.Kill();
+                process.WaitForExit();
+                process.Dispose();
+            }
             Directory.Delete(Folder, true);
         }
     }
