@@ -523,7 +523,7 @@ namespace FileApiFile.WinForms
         public void LogFile(String content)
         {
             if (!cbPrintLog.Checked) return;
-            string _FilePath = "log\\" + DateTime.Now.ToString("yyyyMMdd") + ".txt";
+            string _FilePath = Path.Combine("log", DateTime.Now.ToString("yyyyMMdd") + ".txt");
             if (!Directory.Exists("log"))
             {
                 Directory.CreateDirectory("log");

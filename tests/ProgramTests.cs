@@ -162,5 +162,30 @@ namespace FileApiFile.WinForms.Tests
                 Assert.Matches("^5,100,10.10" + Filled, Sst.Read(sst.Out(1)));
             }
         }
+
+        [Fact]
+        public void PrintLogAppendsEveryEntryToTheDailyLogFile()
+        {
+            using (Sst sst = new Sst())
+            {
+                sst.Config(Sst.ClosedUrl, printLog: true);
+                sst.Order(1, "1,600000.sh,100,buy,market,0,day");
+                sst.Order(2, "2,600000.sh,100,buy,market,0,day");
+                sst.Start();
+                Sst.Read(sst.Out(2));
+                Thread.Sleep(500);
+                String log = File.ReadAllText(sst.Folder + "log/" + sst.Today() + ".txt");
+                Assert.Matches(@"(?s)Start.*Solved 1:1,600000\.sh.*Solved 2:2,600000\.sh", log);
+            }
+            using (Sst sst = new Sst())
+            {
+                sst.Config(Sst.ClosedUrl);
+                sst.Order(1, "1,600000.sh,100,buy,market,0,day");
+                sst.Start();
+                Sst.Read(sst.Out(1));
+                Thread.Sleep(500);
+                Assert.False(Directory.Exists(sst.Folder + "log"));
+            }
+        }
     }
 }
