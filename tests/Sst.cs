@@ -110,14 +110,19 @@ namespace FileApiFile.WinForms.Tests
         /// </summary>
         public static Boolean Window(String name)
         {
-            return XDoTool("search", "--onlyvisible", "--name", "^" + name + "$").Length > 0;
+            return Search(name).Length > 0;
         }
 
         public static void Click(String name)
         {
-            WaitFor(() => Window(name));
-            String id = XDoTool("search", "--onlyvisible", "--name", "^" + name + "$").Split('\n')[0];
+            String id = "";
+            WaitFor(() => (id = Search(name).Split('\n')[0]).Length > 0);
             XDoTool("mousemove", "--window", id, "5", "5", "click", "1");
+        }
+
+        static String Search(String name)
+        {
+            return XDoTool("search", "--onlyvisible", "--name", "^" + name + "$");
         }
 
         static String XDoTool(params String[] args)
