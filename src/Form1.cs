@@ -273,12 +273,22 @@ namespace FileApiFile.WinForms
                         // Expected line: batch,code.market,quantity,direction,type,price,duration.
                         // For "600000.sh" the code becomes "sh600000", the prefix form the feed
                         // and the prefix checks use. A line starting with "c" is a cancel, and its
-                        // second field is the order number to take off the queue.
+                        // second field is the order number to take off the queue. A line that cannot
+                        // be read so gets one rejected result (a cancel gets none) and is marked
+                        // handled below like any other, so it cannot hold back the files after it.
                         String[] paramters = text.Split(',');
-                        if (paramters[0] == "c")
-                            CanceledOrder(paramters[1]);
-                        else
-                            HandleOrder(paramters[0], paramters[1].Split('.')[1] + paramters[1].Split('.')[0], Convert.ToInt32(paramters[2]), paramters[3], paramters[4],Convert.ToDecimal(paramters[5]), paramters[6]);
+                        try
+                        {
+                            if (paramters[0] == "c")
+                                CanceledOrder(paramters[1]);
+                            else
+                                HandleOrder(paramters[0], paramters[1].Split('.')[1] + paramters[1].Split('.')[0], Convert.ToInt32(paramters[2]), paramters[3], paramters[4],Convert.ToDecimal(paramters[5]), paramters[6]);
+                        }
+                        catch (Exception ex)
+                        {
+                            PrintLog("Order error:" + ex, true);
+                            if (paramters[0] != "c") CreateOrderFile(paramters[0], 0, 0, "rejected", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                        }
                         // The file is rewritten with "cleaner" first and the original line second,
                         // so a restart on the same day skips it and the original text is kept.
                         using (StreamWriter sw = new StreamWriter(file))
@@ -729,17 +739,17 @@ namespace FileApiFile.WinForms
         private void btnFileInPut_Click(object sender, EventArgs e)
         {
             FolderBrowserDialog dialog = new FolderBrowserDialog();
-            dialog.ShowDialog();
             // The separator is added so that the date folder name can be appended directly in
-            // Start.
-            txtInPut.Text = dialog.SelectedPath+"\\";
+            // Start; a cancelled dialog keeps the path already chosen.
+            if (dialog.ShowDialog() == DialogResult.OK)
+                txtInPut.Text = dialog.SelectedPath+"\\";
         }
 
         private void btnFileOutPut_Click(object sender, EventArgs e)
         {
             FolderBrowserDialog dialog = new FolderBrowserDialog();
-            dialog.ShowDialog();
-            txtOutPut.Text = dialog.SelectedPath+"\\";
+            if (dialog.ShowDialog() == DialogResult.OK)
+                txtOutPut.Text = dialog.SelectedPath+"\\";
         }
     }
 }

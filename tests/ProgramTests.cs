@@ -105,7 +105,7 @@ namespace FileApiFile.WinForms.Tests
         }
 
         [Fact]
-        public void OrdersAreRejectedWithoutVolumeOutsideThePrefixesOrOutsideTheSession()
+        public void OrdersAreRejectedWithoutVolumeOutsideThePrefixesUnreadableOrOutsideTheSession()
         {
             String quotes = Quote("sh600000", "10.20") + Quote("sz300001", "20.10", 100, 0) + Quote("sh688001", "30.20");
             using (Sst sst = new Sst())
@@ -113,9 +113,11 @@ namespace FileApiFile.WinForms.Tests
                 sst.Config(sst.StartFeed(quotes));
                 sst.Order(1, "1,300001.sz,100,buy,market,0,day");
                 sst.Order(2, "2,688001.sh,100,buy,market,0,day");
+                sst.Order(3, "3,600000,100,buy,market,0,day");
                 sst.Start();
                 Assert.Matches("^1" + Rejected, Sst.Read(sst.Out(1)));
                 Assert.Matches("^2" + Rejected, Sst.Read(sst.Out(2)));
+                Assert.Matches("^3" + Rejected, Sst.Read(sst.Out(3)));
             }
             using (Sst sst = new Sst(12))
             {
