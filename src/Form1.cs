@@ -53,7 +53,7 @@ namespace FileApiFile.WinForms
             if (dialogFile.ShowDialog() == DialogResult.OK)
             {
                 configPath = dialogFile.FileName;
-            };
+            }
             if (String.IsNullOrEmpty(configPath)) return;
             // Only the first selected file is used, even though several can be selected.
             LoadConfigForm(XmlDeserialize<ConfigXml>(configPath));
@@ -622,13 +622,11 @@ namespace FileApiFile.WinForms
             {
                 timer2.Enabled = false;
                 String param = "";
-                StopProfit sp;
                 // 拼接检索参数 
                 if (ListStopProfit != null)
                 {
-                    foreach (var item in ListStopProfit)
+                    foreach (StopProfit sp in ListStopProfit)
                     {
-                        sp = item;
                         if (param == "") param = sp.Stock;
                         else if (param.IndexOf(sp.Stock) < 0) param = param + "," + sp.Stock;
                     }
@@ -641,9 +639,8 @@ namespace FileApiFile.WinForms
                     // the timer is turned back on, and the queue is kept.
                     if (listResult.Count > 0)
                     {
-                        foreach (var item in ListStopProfit)
+                        foreach (StopProfit sp in ListStopProfit)
                         {
-                            sp = item;
                             foreach (String _result in listResult)
                             {
                                 // A reply segment is matched to an order when the segment contains
@@ -692,9 +689,8 @@ namespace FileApiFile.WinForms
                     // when something was removed.
                     if (listDelete.Count > 0)
                     {
-                        foreach (var item in listDelete)
+                        foreach (StopProfit sp in listDelete)
                         {
-                            sp = item;
                             ListStopProfit.Remove(sp);
                         }
                         StopProfitFile(ToJson(ListStopProfit));
