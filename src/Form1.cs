@@ -330,7 +330,7 @@ namespace FileApiFile.WinForms
                 Boolean sz1 = stockCode.IndexOf("sz000") == 0;
                 Boolean sz2 = stockCode.IndexOf("sz002") == 0;
                 Boolean sz3 = stockCode.IndexOf("sz300") == 0;
-                if (GetTimeSpan(stockCode))
+                if (IsTradingTime(stockCode))
                 {
                     if (sh1 || sh2 || sh3 || sz1 || sz2 || sz3)
                     {
@@ -401,7 +401,7 @@ namespace FileApiFile.WinForms
         /// 交易时间：09:30:00—11:30:00，13:00:00—15:00:00
         /// 临近时间：14:57:00—15:00:00
         /// </summary>
-        private Boolean GetTimeSpan(String stockCode)
+        private Boolean IsTradingTime(String stockCode)
         {
             String start1 = "09:30";
             String end1 = "11:30";
@@ -433,14 +433,14 @@ namespace FileApiFile.WinForms
         /// <summary>
         /// 持久化交易记录
         /// </summary>
-        private void StopProfitFile(String ListStopProfit)
+        private void StopProfitFile(String json)
         {
             // File layout: the first line is the save date as yyyy-MM-dd and the second line is
             // the queue as JSON. LoadStopProfit reads the JSON only when the date equals today.
             using (StreamWriter sw = new StreamWriter("stopprofit.txt"))
             {
                 sw.WriteLine(DateTime.Now.ToString("yyyy-MM-dd"));
-                sw.Write(ListStopProfit);
+                sw.Write(json);
                 sw.Close();
             }
         }
@@ -514,14 +514,14 @@ namespace FileApiFile.WinForms
         private void PrintLog(String text, Boolean printFile = false)
         {
             String time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-            String config = "\r\n" + time + "\r\n" + text + "\r\n";
+            String entry = "\r\n" + time + "\r\n" + text + "\r\n";
             // The text box is always updated; the daily log file is written only when the check
             // box is ticked.
-            txtMain.AppendText(config);
+            txtMain.AppendText(entry);
             try
             {
                 if (printFile)
-                    LogFile(config);
+                    LogFile(entry);
             }
             catch (Exception e)
             {
