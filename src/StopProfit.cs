@@ -3,8 +3,8 @@ using System;
 namespace FileApiFile.WinForms
 {
     /// <summary>
-    /// Plain holder for one take-profit order. Price is decimal so order prices keep exact decimal
-    /// values without binary rounding.
+    /// Plain holder for one queued stop or profit order. Price is decimal so order prices keep
+    /// exact decimal values without binary rounding.
     /// </summary>
     public class StopProfit
     {
